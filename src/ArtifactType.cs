@@ -1,0 +1,4 @@
+/// <summary>
+/// Kinds of item that can be picked up.
+/// </summary>
+public enum ArtifactType { Enemy, Energy, Menu };
