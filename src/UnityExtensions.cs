@@ -75,10 +75,15 @@ public static class UnityExtensions {
 	}
 	
 	// Temp-play a clip
-	public static AudioSource PlayClip(this GameObject parent, AudioClip clip, float volume = 1f, Vector3? position = null, float pitch = 1, bool loop = false, bool asChild = true, bool persistent = false) {
+	public static AudioSource PlayClip(this GameObject parent, AudioClip clip, float volume = 1f, Vector3? position = null, float pitch = 1, bool loop = false, bool asChild = true, bool persistent = false, bool resetPlay = false) {
 		// A null or destroyed clip fails fast here; the Safe variants check for null first and
 		// return null instead.
 		if(!clip) throw new UnityException("Clip is null");
+		
+		// With resetPlay, the same clip already playing under the parent restarts instead of another one.
+		if(resetPlay)
+			foreach(AudioSource playing in parent.transform.GetComponentsInChildren<AudioSource>())
+				if(playing.clip == clip) { playing.Play(); return playing; }
 		
 		Vector3 pos = position ?? parent.transform.position;
 		// Editor-only marker at the sound position; the horizontal arm scales with volume, so a
