@@ -33,8 +33,6 @@ namespace UnityEngine
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-		public override string ToString () { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Vector2

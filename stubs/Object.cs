@@ -62,8 +62,9 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in PlayerLoop.objects)
 			{
-				if (go.activeInHierarchy && go.GetComponent(type))
-					return go.GetComponent(type);
+				Component c = go.GetComponent(type);
+				if (c && go.activeInHierarchy)
+					return c;
 			}
 			return null;
 		}
@@ -137,8 +138,9 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 			{
-				if (t.gameObject.GetComponent(typeof(T)))
-					return t.gameObject.GetComponent<T>();
+				Component c = t.gameObject.GetComponent(typeof(T));
+				if (c)
+					return (T)(object)c;
 			}
 			return default(T);
 		}
@@ -265,18 +267,23 @@ namespace UnityEngine
 
 		internal Vector3 lossyScale
 		{
-			get { return _parent == null ? localScale : Scale(_parent.lossyScale, localScale, false); }
+			get { return _parent == null ? localScale : Multiply(_parent.lossyScale, localScale); }
 		}
 
 		public Vector3 position
 		{
-			get { return _parent == null ? localPosition : _parent.position + Scale(_parent.lossyScale, localPosition, false); }
-			set { localPosition = _parent == null ? value : Scale(value - _parent.position, _parent.lossyScale, true); }
+			get { return _parent == null ? localPosition : _parent.position + Multiply(_parent.lossyScale, localPosition); }
+			set
+			{
+				Vector3 scale = _parent == null ? Vector3.one : _parent.lossyScale;
+				Vector3 offset = _parent == null ? value : value - _parent.position;
+				localPosition = new Vector3(offset.x / scale.x, offset.y / scale.y, offset.z / scale.z);
+			}
 		}
 
-		static Vector3 Scale (Vector3 a, Vector3 b, bool divide)
+		static Vector3 Multiply (Vector3 a, Vector3 b)
 		{
-			return divide ? new Vector3(a.x / b.x, a.y / b.y, a.z / b.z) : new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
 		// Keeps the world position, as in Unity.

@@ -103,7 +103,7 @@ namespace UnityEngine
 		internal static void Step ()
 		{
 			List<SphereCollider> spheres = new List<SphereCollider>();
-			foreach (GameObject go in PlayerLoop.objects.ToArray())
+			foreach (GameObject go in PlayerLoop.objects)
 			{
 				if (!go.activeInHierarchy)
 					continue;

@@ -77,7 +77,7 @@ public abstract class GameTest : System.IDisposable
 
 	protected static void AssertNear (Vector3 expected, Vector3 actual)
 	{
-		Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", was " + actual);
+		Assert.True((expected - actual).magnitude < 1e-3f, string.Format("expected {0} {1} {2}, was {3} {4} {5}", expected.x, expected.y, expected.z, actual.x, actual.y, actual.z));
 	}
 }
 
