@@ -65,7 +65,11 @@ namespace UnityEngine
 
 		internal float worldRadius
 		{
-			get { return radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Max(Mathf.Abs(transform.lossyScale.y), Mathf.Abs(transform.lossyScale.z))); }
+			get
+			{
+				Vector3 scale = transform.lossyScale;
+				return radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+			}
 		}
 
 		internal Vector3 velocity { get { return attachedRigidbody ? attachedRigidbody.velocity : Vector3.zero; } }
@@ -115,15 +119,27 @@ namespace UnityEngine
 					spheres.Add(sphere);
 			}
 
+			// Each sphere's place, reach and body are read once, not once a pair.
+			int n = spheres.Count;
+			Vector3[] centre = new Vector3[n];
+			float[] reach = new float[n];
+			bool[] moved = new bool[n];
+			for (int i = 0; i < n; i++)
+			{
+				centre[i] = spheres[i].transform.position;
+				reach[i] = spheres[i].worldRadius;
+				moved[i] = spheres[i].attachedRigidbody;
+			}
+
 			// Pairs with a rigidbody that start to overlap this frame.
 			HashSet<(SphereCollider, SphereCollider)> now = new HashSet<(SphereCollider, SphereCollider)>();
 			List<(SphereCollider, SphereCollider)> entered = new List<(SphereCollider, SphereCollider)>();
-			for (int i = 0; i < spheres.Count; i++)
+			for (int i = 0; i < n; i++)
 			{
-				for (int j = i + 1; j < spheres.Count; j++)
+				for (int j = i + 1; j < n; j++)
 				{
 					SphereCollider a = spheres[i], b = spheres[j];
-					if ((a.attachedRigidbody || b.attachedRigidbody) && (a.transform.position - b.transform.position).magnitude < a.worldRadius + b.worldRadius)
+					if ((moved[i] || moved[j]) && (centre[i] - centre[j]).magnitude < reach[i] + reach[j])
 					{
 						now.Add((a, b));
 						if (!touching.Contains((a, b)))
