@@ -211,7 +211,7 @@ public static class UnityExtensions {
 	// Get list of Components that implement passed type
 	public static T[] GetComponentsImplementing<T>(this GameObject go) where T : class {
 		// Obvious optimization
-		if(!typeof(T).IsInterface) return go.GetComponents(typeof(T)) as T[];
+		if(!typeof(T).IsInterface) return Array.ConvertAll(go.GetComponents(typeof(T)), c => c as T);
 		
 		Component[] comps = go.GetComponents<Component>();
 		List<T> result = new List<T>();
@@ -223,7 +223,7 @@ public static class UnityExtensions {
 	// Get all child components recursively that implement passed type
 	public static T[] GetComponentsInChildrenImplementing<T>(this GameObject go) where T : class {
 		// Obvious optimization
-		if(!typeof(T).IsInterface) return go.GetComponentsInChildren(typeof(T)) as T[];
+		if(!typeof(T).IsInterface) return Array.ConvertAll(go.GetComponentsInChildren(typeof(T)), c => c as T);
 		
 		List<T> comps = new List<T>();
 		go.transform.GetComponentsInChildrenImplementing(comps);

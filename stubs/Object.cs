@@ -145,12 +145,12 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// Arrays are made of the asked type, so they cast to it.
-		internal System.Array Collect (System.Type type, bool children, bool includeInactive)
+		// Arrays are made of the asked type, so they cast to it; the Type overloads give Component arrays, as Unity's do.
+		internal System.Array Collect (System.Type type, bool children, bool includeInactive, System.Type arrayType = null)
 		{
 			List<Component> found = new List<Component>();
 			Gather(found, type, children, includeInactive);
-			System.Array result = System.Array.CreateInstance(type, found.Count);
+			System.Array result = System.Array.CreateInstance(arrayType ?? type, found.Count);
 			((ICollection)found).CopyTo(result, 0);
 			return result;
 		}
@@ -168,8 +168,8 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponents<T> () { return (T[])Collect(typeof(T), false, false); }
-		public Component[] GetComponents (System.Type type) { return (Component[])Collect(type, false, false); }
-		public Component[] GetComponentsInChildren (System.Type type) { return (Component[])Collect(type, true, false); }
+		public Component[] GetComponents (System.Type type) { return (Component[])Collect(type, false, false, typeof(Component)); }
+		public Component[] GetComponentsInChildren (System.Type type) { return (Component[])Collect(type, true, false, typeof(Component)); }
 
 		// Calls the method on each behaviour, with the value where it takes one, without where it takes none.
 		public void SendMessage (string methodName, object value, SendMessageOptions options)
