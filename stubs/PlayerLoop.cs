@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(System.Type, string), MethodInfo[]> methods = new Dictionary<(System.Type, string), MethodInfo[]>();
 		internal static int frame;
 		internal static int levelToLoad = -1;
 		static bool building;
@@ -160,7 +160,7 @@ namespace UnityEngine
 				return null;
 			System.Type type = target.GetType();
 			MethodInfo[] found;
-			if (!methods.TryGetValue(type.FullName + "." + name, out found))
+			if (!methods.TryGetValue((type, name), out found))
 			{
 				List<MethodInfo> list = new List<MethodInfo>();
 				for (System.Type t = type; t != null && list.Count == 0; t = t.BaseType)
@@ -171,7 +171,7 @@ namespace UnityEngine
 							list.Add(m);
 					}
 				}
-				methods[type.FullName + "." + name] = found = list.ToArray();
+				methods[(type, name)] = found = list.ToArray();
 			}
 			foreach (MethodInfo m in found)
 			{
