@@ -108,7 +108,6 @@ public class InstructionsState : GUIState
 	{
 		Resources.UnloadUnusedAssets();
 		// Page 2 loads instructions/emc_ins_2; Resources.Load gives null if no such sprite exists.
-		Sprite s = (Resources.Load("instructions/emc_ins_"+(id), typeof(Sprite))) as Sprite;
-		return s;
+		return Resources.Load("instructions/emc_ins_"+id, typeof(Sprite)) as Sprite;
 	}
 }

@@ -252,8 +252,7 @@ public static class UnityExtensions {
 			Component c = t.GetComponent(type);
 			if(c != null)
 				return c;
-			Transform tt = t.parent;
-			t = tt;
+			t = t.parent;
 		} while(t != null);
 		
 		return null;
