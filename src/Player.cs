@@ -37,7 +37,7 @@ public class Player : MonoBehaviour
 
 		float RANGE = 5f;
 		// Tilt reach grows with level from 5 to about 5 + 15*(8/10) = 17 units at the cap.
-		float levelFactor = (float)(Game.logic.numLevelObjects - Game.logic.minNumLevelObjects) / (float)Game.logic.maxNumLevelObjects;
+		float levelFactor = (float)(Game.logic.numLevelObjects - Game.logic.minNumLevelObjects) / Game.logic.maxNumLevelObjects;
 		float maxdist = Mathf.Lerp(RANGE, RANGE * 4f, levelFactor);
 
 		//set delta

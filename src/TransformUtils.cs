@@ -24,7 +24,7 @@ public class TransformUtils : MonoBehaviour
 	
 	public static float layoutHeight = 640;
 	
-	public static float screenAspect { get { return (float)Screen.width/(float)Screen.height; } }
+	public static float screenAspect { get { return (float)Screen.width/Screen.height; } }
 	public static float layoutAspect { get {
 		return TransformUtils.layoutWidth/TransformUtils.layoutHeight; } }
 	

@@ -305,7 +305,7 @@ public static class UnityExtensions {
 		foreach(ContactPoint cp in col.contacts)
 			sum += cp.point;
 		// With no contacts this divides zero by zero and yields NaN components.
-		return sum/(float)col.contacts.Length;
+		return sum/col.contacts.Length;
 	}
 	#endregion
 	
