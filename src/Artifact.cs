@@ -134,9 +134,9 @@ public class Artifact : MonoBehaviour
 		Vector3 vec = Game.logic.enemyCenter - transform.position;
 
 		//compute vector length
-		float powDist = vec.magnitude;
+		float dist = vec.magnitude;
 		// Divides by the distance to get a unit vector; at zero distance this yields NaN.
-		return (vec / powDist);
+		return (vec / dist);
 	}
 
 	private Vector3 GetForceToPlayer()
@@ -145,18 +145,18 @@ public class Artifact : MonoBehaviour
 		Vector3 vec = Game.player.attractor.transform.position - transform.position;
 		
 		//compute vector length
-		float powDist = vec.magnitude;
+		float dist = vec.magnitude;
 
 		float maxDist = 5f;
 		// Beyond 5 units the target is a random point on a 5-unit ring around the attractor rather
 		// than its centre.
-		if (powDist > maxDist)
+		if (dist > maxDist)
 		{
 			vec = Game.player.attractor.transform.position + randomPoint * maxDist - transform.position;
-			powDist = vec.magnitude;
+			dist = vec.magnitude;
 		}
 
-		return (vec / powDist);
+		return (vec / dist);
 	}
 
 	private void UpdateTrail ()
